@@ -1,0 +1,25 @@
+using UnityEngine;
+
+/// <summary>
+/// Start also runs in the editor, not only in play mode.
+/// </summary>
+[ExecuteInEditMode]
+[System.Serializable]
+public class NameChangerAdder : MonoBehaviour {
+
+	public int startNumber = 1;
+	
+	public virtual void Start ()
+	{
+		int i = 0;
+		foreach (Transform child in transform){
+		}
+		
+	}
+	
+	public virtual void Main ()
+	{
+	}
+	
+	
+}
