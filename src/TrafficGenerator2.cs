@@ -59,7 +59,7 @@ public class TrafficGenerator2 : UnityEngine.MonoBehaviour
         v.movementSpeed = speed;
         v.maxWayPoints = maxWayPoint;
         // This is kept for the spacing check on the next left spawn.
-        this.lastLeftCar = ((UnityEngine.Component)applyrotation).transform;
+        this.lastLeftCar = applyrotation.transform;
         ((UnityEngine.GameObject)TrafficListGO[TrafficListIndex]).SetActive(true);
         TrafficListIndex++;
     }
@@ -93,7 +93,7 @@ public class TrafficGenerator2 : UnityEngine.MonoBehaviour
         v.canMove = true;
         v.movementSpeed = speed;
         v.maxWayPoints = maxWayPoint;
-        this.lastRightCar = ((UnityEngine.Component)applyrotation).transform;
+        this.lastRightCar = applyrotation.transform;
         ((UnityEngine.GameObject)TrafficListGO[TrafficListIndex]).SetActive(true);
         TrafficListIndex++;
     }
