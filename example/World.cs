@@ -140,6 +140,7 @@ public static class World
 		var carMain = Add<CarMain>("MAIN");
 		carMain.canSendInput = true;
 		Add<AudioSource>("BackgroundMusic");
+		Add<MusicSoundManager>("BackgroundMusic");
 		Add<Sound>("BackgroundMusic").car = Add<AudioSource>("MAIN");
 		Add<GUIText>("FPS");
 		Add<FramesPerSecond>("FPS");
@@ -150,6 +151,7 @@ public static class World
 		foreach (var n in new[] { "A", "B", "C" }) Go("Signs/" + n);
 		Add<NameChangerAdder>("Signs");
 
+		Add<Collider>("Track/Road").tag = "Road";
 		Path("RightPath", 0, false);
 		Path("LeftPath", 6, true);
 		Path("LP", 6, true);
@@ -374,8 +376,8 @@ public static class World
 	static WheelCollider[] Wheels(GameObject car) => new[] { "WheelRL", "WheelRR" }.Select(w => car.transform.Find(w).GetComponent<WheelCollider>()).ToArray();
 
 	/// <summary>
-	/// n frames in which the car, while it may move, heads for its next waypoint at its top speed;
-	/// slipping wheels lay skid marks, as the vehicle physics would.
+	/// n frames in which the car, while it may move, heads for its next waypoint at its top speed on
+	/// the road (touching "Road"); slipping wheels lay skid marks, as the vehicle physics would.
 	/// </summary>
 	public static void Drive(int frames)
 	{
@@ -392,6 +394,7 @@ public static class World
 					car.rigidbody.velocity = to.normalized * (car.GetComponent<CarControl>().maxSpeed / 2.6f);
 					car.transform.LookAt(car.transform.position + to);
 				}
+				if (!car.rigidbody.isKinematic) Host.Stay(car, GameObject.Find("Track/Road"));
 				var skidmarks = GameObject.Find("Skidmarks").GetComponent<Skidmarks>();
 				foreach (var wheel in Wheels(car))
 				{

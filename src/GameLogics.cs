@@ -218,6 +218,8 @@ public class GameLogics : MonoBehaviour
 			if (nextNumber == 1)
 				sliderVal = 1;
 			nextPoint = wayPoints.transform.Find(nextNumber.ToString());
+			// TrackGenerator adds and removes track patches by waypoint number.
+			trackUpdater.SendMessage("UpdateTracks", nextNumber);
 			// Order matters: the spawns use the new nextPoint, and density changes only take
 			// effect from the next cycle.
 			randomizeTraffic();

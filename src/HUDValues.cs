@@ -321,6 +321,11 @@ public class HUDValues : MonoBehaviour
 		// clears once the run is behind the stored best, and TrophyPop checks it.
 		if (maxDistance <= distancetravel) {
 			maxDistance = distancetravel;
+			// Passing the stored best shows the trophy once in a run.
+			if (popUp && !firstTime) {
+				StartCoroutine (TrophyPop ());
+				popUp = false;
+			}
 			if (IsKmCurrentDistance)
 				maxDistLabel.text = (distancetravel / 1000).ToString ("F2") + " km";
 			else

@@ -13,6 +13,8 @@ public class NameChangerAdder : MonoBehaviour {
 	{
 		int i = 0;
 		foreach (Transform child in transform){
+			child.name = "" + (startNumber + i);
+			i++;
 		}
 		
 	}

@@ -21,4 +21,19 @@ public class ShakeCamera : UnityEngine.MonoBehaviour
         shake_intensity = 0.3f;
         shake_decay = length;
     }
+
+    /// <summary>
+    /// While the intensity lasts, the pose is offset from the origin by up to the intensity, and
+    /// the intensity falls by shake_decay each frame.
+    /// </summary>
+    public virtual void Update()
+    {
+        if (shake_intensity > 0)
+        {
+            float i = shake_intensity;
+            ((UnityEngine.Component)this).transform.position = originPosition + new UnityEngine.Vector3(UnityEngine.Random.Range(-i, i), UnityEngine.Random.Range(-i, i), UnityEngine.Random.Range(-i, i));
+            ((UnityEngine.Component)this).transform.rotation = new UnityEngine.Quaternion(originRotation.x + UnityEngine.Random.Range(-i, i) * 0.2f, originRotation.y + UnityEngine.Random.Range(-i, i) * 0.2f, originRotation.z + UnityEngine.Random.Range(-i, i) * 0.2f, originRotation.w + UnityEngine.Random.Range(-i, i) * 0.2f);
+            shake_intensity -= shake_decay;
+        }
+    }
 }

@@ -197,6 +197,13 @@ namespace UnityEngine
 			Settle();
 		}
 
+		/// <summary>a rests against b for a physics step: both get OnCollisionStay.</summary>
+		public static void Stay(GameObject a, GameObject b)
+		{
+			Contact(a, b, "OnCollisionStay");
+			Settle();
+		}
+
 		static void Contact(GameObject a, GameObject b, string message)
 		{
 			var ab = new Collision { gameObject = b, collider = b.GetComponent<Collider>(), relativeVelocity = -velocityOf(a) };
