@@ -1,5 +1,7 @@
 // Starts the game for a test the way the example does: a fresh engine, the example's scenes, the
 // game's static values back at their start.
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -7,10 +9,14 @@ using Xunit;
 
 public static class Play
 {
+	// The game's static values as the program starts, put back before each test.
+	static readonly (FieldInfo field, object value)[] start = typeof(Constants).GetFields(BindingFlags.Static | BindingFlags.Public)
+		.Where(f => !f.IsLiteral).Select(f => (f, f.GetValue(null) is System.Array a ? a.Clone() : f.GetValue(null))).ToArray();
+
 	/// <summary>First launch: scene 0 built, Awake/OnEnable run, then one frame for Start.</summary>
 	public static MainMenu Menu()
 	{
-		typeof(Constants).TypeInitializer.Invoke(null, null);
+		foreach (var (field, value) in start) field.SetValue(null, value);
 		World.Start();
 		Host.Frame();
 		return Host.FindAny("Menu").GetComponent<MainMenu>();
@@ -28,4 +34,17 @@ public static class Play
 	}
 
 	public static T Get<T>(string path) where T : class => Host.FindAny(path).GetComponent<T>();
+
+	public static bool Active(string path) => Host.FindAny(path) is GameObject go && go && go.activeInHierarchy;
+
+	/// <summary>A line of the example's commands.</summary>
+	public static void Run(string command) => Program.Run(command);
+
+	/// <summary>Whether a line with this text was logged since the last call, which forgets the log.</summary>
+	public static bool Logged(string text)
+	{
+		bool found = Host.Log.Exists(line => line.Contains(text));
+		Host.Log.Clear();
+		return found;
+	}
 }
