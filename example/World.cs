@@ -168,8 +168,8 @@ public static class World
 		debug.traffic = trafficList[0];
 		var patches = Add<TrackGenerator>("TrackGenerator");
 		patches.trackPatches = new[] { Host.Prefab("Set_01"), Host.Prefab("Set_02") };
-		patches.addPointIndexes = new[] { 20, 45 };
-		patches.removePointIndexes = new[] { 35, 60 };
+		patches.addPointIndexes = new[] { 6, 45 };
+		patches.removePointIndexes = new[] { 9, 60 };
 		foreach (var n in new[] { 16, 20, 24, 28 })
 		{
 			Add<Collider>("Ramps/" + n).isTrigger = true;

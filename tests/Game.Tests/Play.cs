@@ -26,6 +26,12 @@ public static class Play
 	public static GameObject Level(int scene, string vehicle = "Ambulance", int challenge = 1)
 	{
 		Menu();
+		return Load(scene, vehicle, challenge);
+	}
+
+	/// <summary>Level without a fresh start, keeping the prefs a test set.</summary>
+	public static GameObject Load(int scene, string vehicle = "Ambulance", int challenge = 1)
+	{
 		Constants.currentVehicleName = vehicle;
 		Constants.currentAcheivementNumber = challenge;
 		Host.Load(scene);
@@ -34,6 +40,13 @@ public static class Play
 	}
 
 	public static T Get<T>(string path) where T : class => Host.FindAny(path).GetComponent<T>();
+
+	/// <summary>Drives until the condition holds, a second at a time, for at most a minute.</summary>
+	public static void DriveUntil(System.Func<bool> done)
+	{
+		for (int i = 0; i < 60 && !done(); i++) World.Drive(60);
+		Assert.True(done());
+	}
 
 	public static bool Active(string path) => Host.FindAny(path) is GameObject go && go && go.activeInHierarchy;
 
