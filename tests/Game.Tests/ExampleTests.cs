@@ -6,7 +6,7 @@ using Xunit;
 public class ExampleTests
 {
 	[Fact]
-	public void ThePlayFileGoesFromFirstLaunchThroughAFinishedRun()
+	public void ThePlayFileGoesFromFirstLaunchThroughAFinishedRunToASecondRunsBest()
 	{
 		var dir = new DirectoryInfo(System.AppContext.BaseDirectory);
 		while (!File.Exists(Path.Combine(dir.FullName, "example", "play.txt"))) dir = dir.Parent;
@@ -17,6 +17,7 @@ public class ExampleTests
 		Assert.Equal(1, PlayerPrefs.GetInt("AcheivementsCompleted"));
 		Assert.Equal(1, PlayerPrefs.GetInt("GEMS"));
 		Assert.Equal(2, Constants.currentAcheivementNumber);
-		Assert.True(Play.Active("Menu/acheivemntSelector"));
+		Assert.True(Play.Active("HUD/gameOverMenu"));
+		Assert.False(Play.Get<HUDValues>("HUD").popUp);
 	}
 }
