@@ -355,3 +355,22 @@ public class TrackBandTests
 			Assert.Equal(challenge <= 5 ? -13.1f : 0, GameObject.Find("FinishLine").transform.position.x);
 	}
 }
+
+public class SpeedRuleTests
+{
+	[Theory]
+	[InlineData("Easy", true, 25, 35)]
+	[InlineData("Easy", false, 35, 35)]
+	[InlineData("Hard", true, 40, 45)]
+	public void TopSpeedFollowsDifficultyAndIsTenLowerForThirtySecondsOfAFirstPlay(string level, bool firstPlay, float start, float after30s)
+	{
+		Play.Menu();
+		if (level != "") PlayerPrefs.SetString(Constants.PREF_COMPLEXITY_LEVEL, level);
+		if (!firstPlay) PlayerPrefs.SetFloat("MaxDistance", 1);
+		var car = Play.Load(1);
+		Assert.Equal(start, car.GetComponent<CarControl>().maxSpeed);
+		car.GetComponent<GameLogics>().distanceTravelled = 2500;
+		Play.Run("frames 1810");
+		Assert.Equal(after30s, car.GetComponent<CarControl>().maxSpeed);
+	}
+}
