@@ -17,7 +17,6 @@ namespace UnityEngine
 		public int oneShots;
 		public void Play() => isPlaying = true;
 		public void Pause() => isPlaying = false;
-		public void Stop() => isPlaying = false;
 		public void PlayOneShot(AudioClip clip, float volumeScale) => oneShots++;
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) { }
 	}

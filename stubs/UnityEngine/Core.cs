@@ -5,7 +5,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -208,8 +207,6 @@ namespace UnityEngine
 		public Quaternion localRotation { get => localRot; set => localRot = value.Normalized(); }
 		public Transform parent { get => parentTransform; set => SetParent(value); }
 		public Transform root => parentTransform == null ? this : parentTransform.root;
-		public int childCount => children.Count;
-		public Transform GetChild(int index) => children[index];
 		public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
 		public void SetParent(Transform p)

@@ -38,7 +38,6 @@ namespace UnityEngine
 		public static float GetFloat(string key, float defaultValue = 0) => store.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
 		public static string GetString(string key, string defaultValue = "") => store.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
 		public static void DeleteAll() => store.Clear();
-		public static void Save() { }
 	}
 
 	public enum KeyCode { None, Escape, Space, Return, Mouse0, Mouse1 }
@@ -73,7 +72,6 @@ namespace UnityEngine
 	public static class Screen
 	{
 		public static bool fullScreen;
-		public static int width = 1280, height = 720;
 	}
 
 	public sealed class AsyncOperation : YieldInstruction
@@ -86,7 +84,6 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static int loadedLevel => Host.current;
-		public static string loadedLevelName => Host.current >= 0 ? Host.scenes[Host.current].name : string.Empty;
 		/// <summary>The scene is changed when the running frame or host command ends.</summary>
 		public static void LoadLevel(int index) => Host.pendingLoad = index;
 		public static void LoadLevel(string name) => Host.pendingLoad = Host.IndexOf(name);
