@@ -43,8 +43,7 @@ namespace UnityEngine
 
 	public struct WheelHit
 	{
-		public float sidewaysSlip, forwardSlip;
-		public Vector3 point, normal;
+		public float sidewaysSlip;
 	}
 
 	public class WheelCollider : Collider
@@ -64,7 +63,6 @@ namespace UnityEngine
 	{
 		public GameObject gameObject;
 		public Collider collider;
-		public Vector3 relativeVelocity;
 		public Transform transform => gameObject.transform;
 	}
 

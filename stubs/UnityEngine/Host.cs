@@ -206,13 +206,11 @@ namespace UnityEngine
 
 		static void Contact(GameObject a, GameObject b, string message)
 		{
-			var ab = new Collision { gameObject = b, collider = b.GetComponent<Collider>(), relativeVelocity = -velocityOf(a) };
-			var ba = new Collision { gameObject = a, collider = a.GetComponent<Collider>(), relativeVelocity = velocityOf(a) };
+			var ab = new Collision { gameObject = b, collider = b.GetComponent<Collider>() };
+			var ba = new Collision { gameObject = a, collider = a.GetComponent<Collider>() };
 			foreach (var c in a.components.ToList()) Scene.Call(c, message, ab, true);
 			foreach (var c in b.components.ToList()) Scene.Call(c, message, ba, true);
 		}
-
-		static Vector3 velocityOf(GameObject g) => g.rigidbody != null ? g.rigidbody.velocity : Vector3.zero;
 
 		/// <summary>a enters the trigger b: both get OnTriggerEnter with the other's collider.</summary>
 		public static void Trigger(GameObject a, GameObject b)

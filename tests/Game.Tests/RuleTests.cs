@@ -61,7 +61,7 @@ public class ChallengeRuleTests
 
 public class CollisionRuleTests
 {
-	static void Hit(GameObject car, float change)
+	static void Hit(float change)
 	{
 		Play.Run("hit Rock " + change.ToString(System.Globalization.CultureInfo.InvariantCulture));
 		Play.Run("frames 7");
@@ -75,19 +75,19 @@ public class CollisionRuleTests
 		var hud = Play.Get<HUDValues>("HUD");
 		car.rigidbody.velocity = car.transform.forward * 10;
 		Play.Run("frames 1");
-		Hit(car, 1.8f);
+		Hit(1.8f);
 		Assert.Equal(0, tester.minorColls);
 		Assert.False(hud.buyHealthBtn.activeSelf);
 		var tints = new[] { new Color(1f, 0.84f, 0, 1f), new Color(1f, 0.51f, 0, 1f), new Color(1f, 0.18f, 0, 1f) };
 		for (int i = 0; i < 3; i++)
 		{
-			Hit(car, i == 1 ? 6.9f : 1.9f);
+			Hit(i == 1 ? 6.9f : 1.9f);
 			Assert.Equal(i + 1, tester.minorColls);
 			Assert.Equal(tints[i], tester.pessangers[0].color);
 		}
 		Assert.True(hud.buyHealthBtn.activeSelf && tester.exceed2Coll);
 		Assert.Equal(3, hud.life);
-		Hit(car, 2);
+		Hit(2);
 		Play.Run("frames 40");
 		Assert.Equal(2, hud.life);
 		Assert.Equal(0, tester.minorColls);
@@ -97,7 +97,7 @@ public class CollisionRuleTests
 		car.rigidbody.velocity = car.transform.forward * 10;
 		Play.Run("hit Road 0");
 		Play.Run("frames 200");
-		Hit(car, 7.1f);
+		Hit(7.1f);
 		Play.Run("frames 30");
 		Assert.Equal(1, hud.life);
 		Assert.Equal(0, tester.minorColls);
