@@ -251,6 +251,7 @@ public bool storeFromGarage;
         if (Constants.moveToMissions)
         {
             acheivemntSelector.SetActive(true);
+            mainMenu.SetActive(false);
             Constants.moveToMissions = false;
         }
         GemsCountTrackLabel.text = PlayerPrefs.GetInt("GEMS") + "";
@@ -432,7 +433,7 @@ public bool storeFromGarage;
                 exitMenu.SetActive(true);
             }
             else if (removeAdPopup.active || StarterInAppPopup.active || SuperInAppPopup.active ||
-                MegaInAppPopup.active || TwitterInAppPopup.active || FBInAppPopup.active)
+                MegaInAppPopup.active || SuperMegaInAppPopup.active || JumboInAppPopup.active || TwitterInAppPopup.active || FBInAppPopup.active)
                 InAppBackBtnClick();
             else
             {
@@ -1409,12 +1410,13 @@ public bool storeFromGarage;
     }
 
     /// <summary>
-    /// The store can be opened from the vehicle selector through carUnlock. In that case the
-    /// vehicle selector is still active, and the main menu is left hidden.
+    /// The store can be opened from the vehicle selector through carUnlock, or from the track
+    /// selector through a track purchase. In those cases that selector is still active, and the
+    /// main menu is left hidden.
     /// </summary>
     public void BackFromStore()
     {
-        if (!gameSelector.active) {
+        if (!gameSelector.active && !TrackSelectorUI.active) {
             mainMenu.SetActive (true);
         }
         settingMenu.SetActive(false);
@@ -1651,14 +1653,14 @@ public bool storeFromGarage;
 
 
 	/// <summary>
-	/// Unlike swipes, these two stop at the ends instead of wrapping. They only change selectedCar,
-	/// and Update redraws the carousel from it.
+	/// Unlike swipes, these two stop at the ends instead of wrapping. Inside the ends they step like
+	/// a swipe, which does the lock check, and Update redraws the carousel from selectedCar.
 	/// </summary>
 	public void nextCarBtn()
 	{
 		if (selectedCar == cars.Length - 1)
 			return;
-		selectedCar++;
+		swipedLeft();
 		
 		
 	}
@@ -1667,7 +1669,7 @@ public bool storeFromGarage;
 	{
 		if (selectedCar == 0)
 			return;
-		selectedCar--;
+		swipedRight();
 		
 	}
 

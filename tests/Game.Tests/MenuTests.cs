@@ -28,7 +28,7 @@ public class MenuTests
 		menu = Play.Get<MainMenu>("Menu");
 		Assert.Equal(11, Constants.currentAcheivementNumber);
 		Assert.Equal(-1300, menu.LevelSelectorScrollView.GetComponent<UIPanel>().clipOffset.y);
-		Assert.True(menu.acheivemntSelector.activeSelf);
+		Assert.True(menu.acheivemntSelector.activeSelf && !menu.mainMenu.activeSelf);
 		Assert.True(menu.carsUnlocked[1]);
 		Assert.Empty(Host.Errors);
 	}
@@ -63,6 +63,13 @@ public class MenuNavigationTests
 		Play.Run("key Escape");
 		Play.Run("Menu Exit");
 		Assert.True(Play.Logged("Application.Quit"));
+
+		// Escape with a store popup open closes the popup, whichever of the eight it is.
+		Play.Run("Menu StoreOnClick");
+		Play.Run("Menu JumboInAppOnClick");
+		Play.Run("key Escape");
+		Assert.False(menu.JumboInAppPopup.activeSelf);
+		Play.Run("Menu BackFromStore");
 
 		Play.Run("Menu HighScore");
 		Assert.True(Play.Logged("Rate us: popup requested"));
@@ -100,13 +107,20 @@ public class CarouselTests
 		Assert.Equal(0, menu.selectedCar);
 		Assert.False(menu.lockImage.activeSelf);
 		Assert.True(menu.nextButton.isEnabled);
+
+		// The arrows check the lock like a swipe, but stop at the ends.
+		Play.Run("Menu nextCarBtn");
+		Assert.Equal(1, menu.selectedCar);
+		Assert.True(menu.lockImage.activeSelf && !menu.nextButton.isEnabled);
+		Assert.Equal("150", menu.priceLabel.text);
+		Play.Run("Menu previousCarBtn");
+		Assert.True(!menu.lockImage.activeSelf && menu.nextButton.isEnabled);
+		Play.Run("Menu previousCarBtn");
+		Assert.Equal(0, menu.selectedCar);
 		Play.Run("swipe right");
 		Assert.Equal(5, menu.selectedCar);
-
 		Play.Run("Menu nextCarBtn");
 		Assert.Equal(5, menu.selectedCar);
-		Play.Run("Menu previousCarBtn");
-		Assert.Equal(4, menu.selectedCar);
 		Assert.Empty(Host.Errors);
 	}
 
@@ -166,6 +180,8 @@ public class TrackTests
 		Assert.Equal(0, PlayerPrefs.GetInt("IsWhiteHillLocked"));
 		Assert.Equal(100, PlayerPrefs.GetInt("GEMS"));
 		Assert.True(menu.storeMenu.activeSelf && menu.WhiteHillLocked.activeSelf);
+		Play.Run("Menu BackFromStore");
+		Assert.True(menu.TrackSelectorUI.activeSelf && !menu.mainMenu.activeSelf);
 	}
 }
 
