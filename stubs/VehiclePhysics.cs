@@ -1,5 +1,6 @@
-// Stand-in for the vehicle-physics package: the fields that the scripts set on its car controller,
-// input component and following camera. The host program does the driving (see example/).
+// Stand-in for the vehicle-physics package: the fields that the scripts set on its car controller and
+// input component, and its following camera, which they only switch off and on. The host program
+// does the driving (see example/).
 using UnityEngine;
 
 public class CarControl : MonoBehaviour
@@ -14,5 +15,4 @@ public class CarMain : MonoBehaviour
 
 public class CamSmoothFollow : MonoBehaviour
 {
-	public Transform target;
 }

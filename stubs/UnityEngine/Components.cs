@@ -11,7 +11,6 @@ namespace UnityEngine
 
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip;
 		public float volume = 1, pitch = 1;
 		public bool isPlaying { get; private set; }
 		public int oneShots;
@@ -51,27 +50,21 @@ namespace UnityEngine
 		public Vector3 center;
 		/// <summary>Set by the host standing in for the wheel physics.</summary>
 		public WheelHit hit;
-		public bool grounded = true;
 		public bool GetGroundHit(out WheelHit hit)
 		{
 			hit = this.hit;
-			return grounded;
+			return true;
 		}
 	}
 
 	public class Collision
 	{
 		public GameObject gameObject;
-		public Collider collider;
-		public Transform transform => gameObject.transform;
 	}
 
 	public struct RaycastHit
 	{
 		public Transform transform;
-		public Collider collider;
-		public Vector3 point;
-		public float distance;
 	}
 
 	public static class Physics
@@ -93,7 +86,7 @@ namespace UnityEngine
 					!Slab(origin.z, dir.z, c.z - s.z, c.z + s.z, ref near, ref far)) continue;
 				best = near;
 				found = true;
-				hitInfo = new RaycastHit { transform = box.transform, collider = box, point = origin + dir * near, distance = near };
+				hitInfo = new RaycastHit { transform = box.transform };
 			}
 			return found;
 		}

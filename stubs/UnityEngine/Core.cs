@@ -48,9 +48,6 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class)]
 	public class ExecuteInEditMode : Attribute { }
 
-	[AttributeUsage(AttributeTargets.Field)]
-	public class SerializeField : Attribute { }
-
 	public sealed class GameObject : Object
 	{
 		internal readonly List<Component> components = new List<Component>();
@@ -190,7 +187,7 @@ namespace UnityEngine
 		{
 			var c = (Component)Activator.CreateInstance(GetType());
 			foreach (var f in Scene.Fields(GetType()))
-				if (f.IsPublic || f.IsDefined(typeof(SerializeField), false))
+				if (f.IsPublic)
 					f.SetValue(c, f.GetValue(this) is Array a ? a.Clone() : f.GetValue(this));
 			return c;
 		}

@@ -206,8 +206,8 @@ namespace UnityEngine
 
 		static void Contact(GameObject a, GameObject b, string message)
 		{
-			var ab = new Collision { gameObject = b, collider = b.GetComponent<Collider>() };
-			var ba = new Collision { gameObject = a, collider = a.GetComponent<Collider>() };
+			var ab = new Collision { gameObject = b };
+			var ba = new Collision { gameObject = a };
 			foreach (var c in a.components.ToList()) Scene.Call(c, message, ab, true);
 			foreach (var c in b.components.ToList()) Scene.Call(c, message, ba, true);
 		}

@@ -40,9 +40,9 @@ namespace UnityEngine
 		public static void DeleteAll() => store.Clear();
 	}
 
-	public enum KeyCode { None, Escape, Space, Return, Mouse0, Mouse1 }
+	public enum KeyCode { Escape }
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Ended, Canceled }
 
 	public struct Touch
 	{
