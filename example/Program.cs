@@ -6,9 +6,10 @@
 //   frames <n>                       n frames at 60 a second
 //   drive <n>                        the car drives n frames along its waypoints
 //   hit <tag> <speed change>         the car collides with an object of that tag and slows by that much
-//   touch <object path> [<by path>]  the car (or the other object) enters that trigger
+//   touch <object path> [<by path>]  the car (or the other object) enters that trigger; both must be active
+//   slide <object path> <value>      the player moves that active slider
 //   slip <value>                     the wheels' sideways slip
-//   show <object path>               active state, labels, sprites and children
+//   show <object path>               active state, labels, sprites, sliders, audio and children
 //   prefs                            the saved PlayerPrefs
 using System;
 using System.Globalization;
@@ -60,6 +61,12 @@ public static class Program
 				Host.Trigger(parts.Length > 1 ? Host.FindAny(parts[1]) : World.Car, GameObject.Find(parts[0]) ?? Host.FindAny(parts[0]));
 				return;
 			case "show": Show(Host.FindAny(rest), ""); return;
+			case "slide":
+				int cut = rest.LastIndexOf(' ');
+				var slider = GameObject.Find(rest.Substring(0, cut));
+				if (slider) slider.GetComponent<UIProgressBar>().value = Number(rest.Substring(cut + 1));
+				else Debug.LogError("no active object in: " + line);
+				return;
 		}
 		// A press: the longest leading words that name an active object, then the method and value.
 		for (int i = words.Length - 1; i > 0; i--)
@@ -73,13 +80,33 @@ public static class Program
 				value = int.TryParse(text, out int n) ? n : bool.TryParse(text, out bool b) ? b
 					: float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : (object)text;
 			}
-			Host.Press(path, words[i], value);
+			if (Sends(path, words[i])) Host.Press(path, words[i], value);
+			else Debug.Log("refused: the button that sends " + words[i] + " is disabled or hidden");
 			return;
 		}
 		Debug.LogError("no active object in: " + line);
 	}
 
 	static float Number(string text) => float.Parse(text, CultureInfo.InvariantCulture);
+
+	static string Text(float value) => value.ToString("0.##", CultureInfo.InvariantCulture);
+
+	/// <summary>
+	/// Whether the menu's button could send this, as NGUI would: Next is disabled on a locked car,
+	/// and a locked hill's select button is hidden. Other presses always go through.
+	/// </summary>
+	static bool Sends(string path, string method)
+	{
+		var menu = GameObject.Find(path).GetComponent<MainMenu>();
+		if (menu == null) return true;
+		switch (method)
+		{
+			case "carSelectorNext": return menu.nextButton.isEnabled && menu.nextButton.gameObject.activeInHierarchy;
+			case "DecayedHillSelected": return menu.DecayedHillUnlocked.activeInHierarchy;
+			case "WhiteHillSelected": return menu.WhiteHillUnlocked.activeInHierarchy;
+		}
+		return true;
+	}
 
 	static void Show(GameObject go, string indent)
 	{
@@ -90,8 +117,11 @@ public static class Program
 		}
 		var label = go.GetComponent<UILabel>();
 		var sprite = go.GetComponent<UISprite>();
+		var bar = go.GetComponent<UIProgressBar>();
+		var audio = go.GetComponent<AudioSource>();
 		Console.WriteLine(indent + go.name + (go.activeSelf ? "" : " (inactive)") + (label != null ? " text \"" + label.text + "\"" : "")
-			+ (sprite != null ? " sprite \"" + sprite.spriteName + "\"" : ""));
+			+ (sprite != null ? " sprite \"" + sprite.spriteName + "\"" : "") + (bar != null ? " value " + Text(bar.value) : "")
+			+ (audio != null ? " volume " + Text(audio.volume) + (audio.isPlaying ? " playing" : " not playing") : ""));
 		if (indent.Length < 4)
 			foreach (Transform child in go.transform) Show(child.gameObject, indent + "  ");
 	}

@@ -65,8 +65,9 @@ public static class World
 	{
 		foreach (var volume in new[] { "Music", "Sound" })
 		{
-			Add<UISlider>(settings + "/Panel/Slider-" + volume);
-			Add<Settings>(settings + "/Panel/Slider-" + volume);
+			var slider = Add<UISlider>(settings + "/Panel/Slider-" + volume);
+			var save = Add<Settings>(settings + "/Panel/Slider-" + volume);
+			slider.onChange.Add(new EventDelegate(volume == "Music" ? save.musicVolume : save.fxSound));
 		}
 	}
 
@@ -384,7 +385,8 @@ public static class World
 		for (int i = 0; i < frames; i++)
 		{
 			var car = Car;
-			if (car)
+			// Its first waypoint is set in its Start, in the first frame after a load.
+			if (car && car.GetComponent<GameLogics>().nextPoint)
 			{
 				var main = GameObject.Find("MAIN").GetComponent<CarMain>();
 				var to = car.GetComponent<GameLogics>().nextPoint.position - car.transform.position;

@@ -212,9 +212,14 @@ namespace UnityEngine
 			foreach (var c in b.components.ToList()) Scene.Call(c, message, ba, true);
 		}
 
-		/// <summary>a enters the trigger b: both get OnTriggerEnter with the other's collider.</summary>
+		/// <summary>a enters the trigger b: both get OnTriggerEnter with the other's collider. An inactive object enters no trigger.</summary>
 		public static void Trigger(GameObject a, GameObject b)
 		{
+			if (!(a && b && a.activeInHierarchy && b.activeInHierarchy))
+			{
+				Write("no trigger: " + (a ? a.name : "(none)") + " and " + (b ? b.name : "(none)") + " are not both active");
+				return;
+			}
 			var ca = a.GetComponent<Collider>() ?? a.AddComponent<Collider>();
 			var cb = b.GetComponent<Collider>() ?? b.AddComponent<Collider>();
 			foreach (var c in a.components.ToList()) if (a.activeInHierarchy) Scene.Call(c, "OnTriggerEnter", cb, true);

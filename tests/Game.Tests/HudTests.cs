@@ -123,8 +123,10 @@ public class PauseTests
 		Play.Run("PauseManager Settings");
 		Assert.True(pause.settingsMenu.activeSelf && !pause.pauseMenu.activeSelf);
 		Play.Run("frames 1");
+		Play.Run("slide UI Root-Scene/Camera/Anchor-Setting/Panel/Slider-Music 0.2");
 		Play.Run("PauseManager ResetSettings");
 		Assert.Equal(0.5f, Play.Get<UISlider>("UI Root-Scene/Camera/Anchor-Setting/Panel/Slider-Music").value);
+		Assert.Equal(0.5f, PlayerPrefs.GetFloat("MUSIC"));
 		Assert.Equal("Touch", PlayerPrefs.GetString("INPUT"));
 		Play.Run("PauseManager Back");
 		Assert.True(pause.pauseMenu.activeSelf && !pause.settingsMenu.activeSelf);

@@ -113,6 +113,9 @@ public class CarouselTests
 		Assert.Equal(1, menu.selectedCar);
 		Assert.True(menu.lockImage.activeSelf && !menu.nextButton.isEnabled);
 		Assert.Equal("150", menu.priceLabel.text);
+		Play.Logged("");
+		Play.Run("Menu carSelectorNext");
+		Assert.True(Play.Logged("refused") && !menu.TrackSelectorUI.activeSelf);
 		Play.Run("Menu previousCarBtn");
 		Assert.True(!menu.lockImage.activeSelf && menu.nextButton.isEnabled);
 		Play.Run("Menu previousCarBtn");
@@ -159,18 +162,11 @@ public class TrackTests
 		Play.Run("Menu Play");
 		Play.Run("Menu carSelectorNext");
 		Assert.True(menu.TrackSelectorUI.activeSelf);
-		foreach (var (button, name) in new[] { ("SilverHillSelected", "SILVER"), ("DecayedHillSelected", "DECAYED"), ("WhiteHillSelected", "WHITE") })
-		{
-			Play.Run("Menu " + button);
-			Assert.Equal(name, Constants.CurrentTrackName);
-			Assert.True(menu.acheivemntSelector.activeSelf && !menu.TrackSelectorUI.activeSelf);
-			Play.Run("Menu BackFromMission");
-			Assert.True(menu.TrackSelectorUI.activeSelf && !menu.acheivemntSelector.activeSelf);
-		}
-		Play.Run("Menu BackFromTrackSelector");
-		Assert.True(menu.gameSelector.activeSelf && !menu.TrackSelectorUI.activeSelf);
-		Play.Run("Menu carSelectorNext");
 
+		// A locked hill's select button is hidden, so nothing starts it until it is bought.
+		Play.Logged("");
+		Play.Run("Menu DecayedHillSelected");
+		Assert.True(Play.Logged("refused") && menu.TrackSelectorUI.activeSelf && !menu.acheivemntSelector.activeSelf);
 		PlayerPrefs.SetInt("GEMS", Constants.DecayedHillPrice + 100);
 		Play.Run("Menu PurchaseDecayedHill");
 		Assert.Equal(1, PlayerPrefs.GetInt("IsDecayedHillLocked"));
@@ -182,6 +178,19 @@ public class TrackTests
 		Assert.True(menu.storeMenu.activeSelf && menu.WhiteHillLocked.activeSelf);
 		Play.Run("Menu BackFromStore");
 		Assert.True(menu.TrackSelectorUI.activeSelf && !menu.mainMenu.activeSelf);
+		PlayerPrefs.SetInt("GEMS", Constants.WhiteHillPrice);
+		Play.Run("Menu PurchaseWhiteHills");
+
+		foreach (var (button, name) in new[] { ("SilverHillSelected", "SILVER"), ("DecayedHillSelected", "DECAYED"), ("WhiteHillSelected", "WHITE") })
+		{
+			Play.Run("Menu " + button);
+			Assert.Equal(name, Constants.CurrentTrackName);
+			Assert.True(menu.acheivemntSelector.activeSelf && !menu.TrackSelectorUI.activeSelf);
+			Play.Run("Menu BackFromMission");
+			Assert.True(menu.TrackSelectorUI.activeSelf && !menu.acheivemntSelector.activeSelf);
+		}
+		Play.Run("Menu BackFromTrackSelector");
+		Assert.True(menu.gameSelector.activeSelf && !menu.TrackSelectorUI.activeSelf);
 	}
 }
 
@@ -191,10 +200,9 @@ public class StartRunTests
 	public void ADifficultyStartsTheChosenTrackWithTheChosenCar()
 	{
 		var menu = Play.Menu();
-		Play.Run("Menu Play");
-		Play.Run("swipe left");
-		Play.Run("swipe left");
-		Play.Run("Menu DecayedHillSelected");
+		PlayerPrefs.SetInt("GEMS", 300 + Constants.DecayedHillPrice);
+		foreach (var step in new[] { "Menu Play", "swipe left", "swipe left", "Menu carUnlock", "Menu carSelectorNext", "Menu PurchaseDecayedHill", "Menu DecayedHillSelected" })
+			Play.Run(step);
 		Play.Run("Menu SelectComplexityLevel");
 		Assert.True(menu.LevelSelectPopup.activeSelf);
 		Play.Run("Menu HardLevelBtn");
@@ -243,10 +251,8 @@ public class SettingsTests
 
 		var music = Play.Get<UISlider>("UI Root/Camera/Anchor-Setting/Panel/Slider-Music");
 		var sound = Play.Get<UISlider>("UI Root/Camera/Anchor-Setting/Panel/Slider-Sound");
-		music.value = 0.2f;
-		sound.value = 0.7f;
-		Play.Run("UI Root/Camera/Anchor-Setting/Panel/Slider-Music musicVolume");
-		Play.Run("UI Root/Camera/Anchor-Setting/Panel/Slider-Sound fxSound");
+		Play.Run("slide UI Root/Camera/Anchor-Setting/Panel/Slider-Music 0.2");
+		Play.Run("slide UI Root/Camera/Anchor-Setting/Panel/Slider-Sound 0.7");
 		Assert.Equal(0.2f, PlayerPrefs.GetFloat("MUSIC"));
 		Assert.Equal(0.7f, PlayerPrefs.GetFloat("SOUND"));
 		Assert.Equal(0.7f, Constants.soundVolume);
@@ -258,9 +264,12 @@ public class SettingsTests
 		Assert.Equal(0, Play.Get<AudioSource>("BackgroundMusic").volume);
 		Time.timeScale = 1;
 
+		// Resetting moves the sliders, whose change saves the defaults.
 		Play.Run("Menu ResetSettings");
 		Assert.Equal(0.5f, music.value);
 		Assert.Equal(0.5f, sound.value);
+		Assert.Equal(0.5f, PlayerPrefs.GetFloat("MUSIC"));
+		Assert.Equal(0.5f, PlayerPrefs.GetFloat("SOUND"));
 		Assert.Equal("KM", PlayerPrefs.GetString(Constants.PREF_DIST_UNIT));
 		Assert.Equal("Touch", PlayerPrefs.GetString("INPUT"));
 		Assert.Empty(Host.Errors);
