@@ -72,7 +72,8 @@ public static class Program
 		for (int i = words.Length - 1; i > 0; i--)
 		{
 			var path = string.Join(" ", words.Take(i));
-			if (!GameObject.Find(path)) continue;
+			var target = GameObject.Find(path);
+			if (!target) continue;
 			object value = null;
 			if (i + 1 < words.Length)
 			{
@@ -80,7 +81,7 @@ public static class Program
 				value = int.TryParse(text, out int n) ? n : bool.TryParse(text, out bool b) ? b
 					: float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : (object)text;
 			}
-			if (Sends(path, words[i])) Host.Press(path, words[i], value);
+			if (Sends(target, words[i])) Host.Press(path, words[i], value);
 			else Debug.Log("refused: the button that sends " + words[i] + " is disabled or hidden");
 			return;
 		}
@@ -95,9 +96,9 @@ public static class Program
 	/// Whether the menu's button could send this, as NGUI would: Next is disabled on a locked car,
 	/// and a locked hill's select button is hidden. Other presses always go through.
 	/// </summary>
-	static bool Sends(string path, string method)
+	static bool Sends(GameObject target, string method)
 	{
-		var menu = GameObject.Find(path).GetComponent<MainMenu>();
+		var menu = target.GetComponent<MainMenu>();
 		if (menu == null) return true;
 		switch (method)
 		{

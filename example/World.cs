@@ -386,10 +386,11 @@ public static class World
 		{
 			var car = Car;
 			// Its first waypoint is set in its Start, in the first frame after a load.
-			if (car && car.GetComponent<GameLogics>().nextPoint)
+			var next = car ? car.GetComponent<GameLogics>().nextPoint : null;
+			if (next)
 			{
 				var main = GameObject.Find("MAIN").GetComponent<CarMain>();
-				var to = car.GetComponent<GameLogics>().nextPoint.position - car.transform.position;
+				var to = next.position - car.transform.position;
 				to.y = 0;
 				if (!car.rigidbody.isKinematic && main.enabled && main.canSendInput && Time.timeScale > 0)
 				{
