@@ -58,9 +58,9 @@ public static class Program
 				return;
 			case "touch":
 				var parts = rest.Split(new[] { " by " }, StringSplitOptions.None);
-				Host.Trigger(parts.Length > 1 ? Host.FindAny(parts[1]) : World.Car, GameObject.Find(parts[0]) ?? Host.FindAny(parts[0]));
+				Host.Trigger(parts.Length > 1 ? GameObject.Find(parts[1]) ?? Host.FindAny(parts[1]) : World.Car, GameObject.Find(parts[0]) ?? Host.FindAny(parts[0]));
 				return;
-			case "show": Show(Host.FindAny(rest), ""); return;
+			case "show": Show(GameObject.Find(rest) ?? Host.FindAny(rest), ""); return;
 			case "slide":
 				int cut = rest.LastIndexOf(' ');
 				var slider = GameObject.Find(rest.Substring(0, cut));
@@ -94,7 +94,8 @@ public static class Program
 
 	/// <summary>
 	/// Whether the menu's button could send this, as NGUI would: Next is disabled on a locked car,
-	/// and a locked hill's select button is hidden. Other presses always go through.
+	/// and the difficulty popup is only reached through it; a locked hill's select button is hidden.
+	/// Other presses always go through.
 	/// </summary>
 	static bool Sends(GameObject target, string method)
 	{
@@ -102,7 +103,9 @@ public static class Program
 		if (menu == null) return true;
 		switch (method)
 		{
-			case "carSelectorNext": return menu.nextButton.isEnabled && menu.nextButton.gameObject.activeInHierarchy;
+			case "carSelectorNext":
+			case "EasyLevelBtn":
+			case "HardLevelBtn": return menu.nextButton.isEnabled && menu.nextButton.gameObject.activeInHierarchy;
 			case "DecayedHillSelected": return menu.DecayedHillUnlocked.activeInHierarchy;
 			case "WhiteHillSelected": return menu.WhiteHillUnlocked.activeInHierarchy;
 		}

@@ -116,6 +116,8 @@ public class CarouselTests
 		Play.Logged("");
 		Play.Run("Menu carSelectorNext");
 		Assert.True(Play.Logged("refused") && !menu.TrackSelectorUI.activeSelf);
+		Play.Run("Menu EasyLevelBtn");
+		Assert.True(Play.Logged("refused") && !menu.loadingContent.activeSelf);
 		Play.Run("Menu previousCarBtn");
 		Assert.True(!menu.lockImage.activeSelf && menu.nextButton.isEnabled);
 		Play.Run("Menu previousCarBtn");
