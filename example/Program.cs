@@ -58,9 +58,9 @@ public static class Program
 				return;
 			case "touch":
 				var parts = rest.Split(new[] { " by " }, StringSplitOptions.None);
-				Host.Trigger(parts.Length > 1 ? GameObject.Find(parts[1]) ?? Host.FindAny(parts[1]) : World.Car, GameObject.Find(parts[0]) ?? Host.FindAny(parts[0]));
+				Host.Trigger(parts.Length > 1 ? Host.FindAny(parts[1]) : World.Car, Host.FindAny(parts[0]));
 				return;
-			case "show": Show(GameObject.Find(rest) ?? Host.FindAny(rest), ""); return;
+			case "show": Show(Host.FindAny(rest), ""); return;
 			case "slide":
 				int cut = rest.LastIndexOf(' ');
 				var slider = GameObject.Find(rest.Substring(0, cut));

@@ -85,11 +85,11 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>An object of the scene by name or path, active or not.</summary>
+		/// <summary>An object of the scene by name or path: the active one if there is one, else an inactive one.</summary>
 		public static GameObject FindAny(string path)
 		{
 			var parts = path.Split(new[] { '/' }, 2);
-			return Scene.objects.Where(g => g.name == parts[0])
+			return Scene.Find(path) ?? Scene.objects.Where(g => g.name == parts[0])
 				.Select(g => parts.Length == 1 ? g.transform : g.transform.Find(parts[1])).FirstOrDefault(t => t != null)?.gameObject;
 		}
 
