@@ -7,12 +7,13 @@ public class LoadingDots : MonoBehaviour
 	public int numberOfDots;
 	public new void Start() {
 		numberOfDots = 0;
-		InvokeRepeating("doDotChanges",0.3f,0.3f);
 		
 	}
 	public new void OnEnable() {
 		// OnEnable runs before Start, so label is set before the first tick.
 		label = (UILabel)gameObject.GetComponent(typeof(UILabel));
+		// Started here, not in Start, so the dots run again after OnDisable cancels them.
+		InvokeRepeating("doDotChanges",0.3f,0.3f);
 	}
 	public virtual void doDotChanges() {
 		numberOfDots += 1;

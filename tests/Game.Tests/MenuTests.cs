@@ -222,17 +222,22 @@ public class StartRunTests
 	[Fact]
 	public void LoadingDotsCycleThroughOneTwoThreeAndNone()
 	{
-		Play.Menu();
+		var menu = Play.Menu();
 		Play.Run("Menu EasyLevelBtn");
 		var dots = Play.Get<UILabel>("Menu/loadingContent/Dots");
 		var seen = new System.Collections.Generic.List<string>();
 		for (int i = 0; i < 4; i++)
 		{
-			// Ticks every 0.3 s from Start; read halfway between them.
+			// Ticks every 0.3 s from OnEnable; read halfway between them.
 			Play.Run(i == 0 ? "frames 28" : "frames 18");
 			seen.Add(dots.text);
 		}
 		Assert.Equal(new[] { " . ", " .  . ", " .  .  . ", "" }, seen);
+		// Hidden and shown again, the dots go on.
+		menu.loadingContent.SetActive(false);
+		menu.loadingContent.SetActive(true);
+		Play.Run("frames 28");
+		Assert.Equal(" . ", dots.text);
 	}
 }
 
