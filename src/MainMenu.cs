@@ -393,8 +393,8 @@ public bool storeFromGarage;
         GameObject.Find("UI Root/Camera/Anchor-Setting/Panel/Slider-Music").SendMessage("ResetValues");
         GameObject.Find("UI Root/Camera/Anchor-Setting/Panel/Slider-Sound").SendMessage("ResetValues");
 
-        // These calls go through the toggle handlers. The result is INPUT "Touch" and unit "KM".
-        tiltBtnPressed();
+        // These calls go through the toggle handlers. The result is the defaults, INPUT "Tilt" and unit "KM".
+        touchBtnPressed();
         MilesBtnPressed();
     }
 

@@ -230,7 +230,7 @@ public class Pause : UnityEngine.MonoBehaviour
 		Constants.soundVolume = 0.5f;
 		UnityEngine.GameObject.Find("UI Root-Scene/Camera/Anchor-Setting/Panel/Slider-Music").SendMessage("ResetValues");
 		UnityEngine.GameObject.Find("UI Root-Scene/Camera/Anchor-Setting/Panel/Slider-Sound").SendMessage("ResetValues");
-		tiltBtnPressed();
+		touchBtnPressed();
 	}
 	
 	/// <summary>

@@ -127,14 +127,14 @@ public class PauseTests
 		Play.Run("PauseManager ResetSettings");
 		Assert.Equal(0.5f, Play.Get<UISlider>("UI Root-Scene/Camera/Anchor-Setting/Panel/Slider-Music").value);
 		Assert.Equal(0.5f, PlayerPrefs.GetFloat("MUSIC"));
-		Assert.Equal("Touch", PlayerPrefs.GetString("INPUT"));
+		Assert.Equal("Tilt", PlayerPrefs.GetString("INPUT"));
 		Play.Run("PauseManager Back");
 		Assert.True(pause.pauseMenu.activeSelf && !pause.settingsMenu.activeSelf);
 		Play.Run("PauseManager Store");
 		Play.Run("PauseManager Back");
 		Assert.True(pause.pauseMenu.activeSelf && !pause.storeMenu.activeSelf);
-		Play.Run("PauseManager touchBtnPressed");
-		Assert.Equal("Tilt", PlayerPrefs.GetString("INPUT"));
+		Play.Run("PauseManager tiltBtnPressed");
+		Assert.Equal("Touch", PlayerPrefs.GetString("INPUT"));
 		Play.Run("PauseManager RestartConfirmation");
 		Assert.True(pause.RestartConfirmationObj.activeSelf);
 		Play.Run("PauseManager CancelRestart");

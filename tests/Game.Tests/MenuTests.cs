@@ -278,7 +278,8 @@ public class SettingsTests
 		Assert.Equal(0.5f, PlayerPrefs.GetFloat("MUSIC"));
 		Assert.Equal(0.5f, PlayerPrefs.GetFloat("SOUND"));
 		Assert.Equal("KM", PlayerPrefs.GetString(Constants.PREF_DIST_UNIT));
-		Assert.Equal("Touch", PlayerPrefs.GetString("INPUT"));
+		Assert.Equal("Tilt", PlayerPrefs.GetString("INPUT"));
+		Assert.True(menu.tiltBtn.activeSelf && !menu.touchBtn.activeSelf);
 		Assert.Empty(Host.Errors);
 	}
 }
