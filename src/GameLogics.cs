@@ -117,7 +117,7 @@ public class GameLogics : MonoBehaviour
 		Debug.Log("Load Gems Called");
 		for (int i = 0; i < gemPoolSize; i++)
 		{
-			GemsArray.Add((GameObject)Instantiate(gem, new Vector3(0, 0, 0), Quaternion.EulerAngles(0, 0, 90)));
+			GemsArray.Add((GameObject)Instantiate(gem, new Vector3(0, 0, 0), Quaternion.Euler(0, 0, 90)));
 			GemsArray[i].SetActive(false);
 		}
 	}
@@ -330,7 +330,7 @@ public class GameLogics : MonoBehaviour
 				// minor collision.
 				if (tempHeartPointsSwitched >= heartDensity && carState.minorColls > 0)
 				{
-					Instantiate(heart, pos, Quaternion.EulerAngles(0, 0, 90));
+					Instantiate(heart, pos, Quaternion.Euler(0, 0, 90));
 					tempHeartPointsSwitched = 0;
 				}
 				else
@@ -341,7 +341,7 @@ public class GameLogics : MonoBehaviour
 						LastGemIndex = 0;
 					GemsArray[LastGemIndex].SetActiveRecursively(true);
 					GemsArray[LastGemIndex].transform.position = pos;
-					GemsArray[LastGemIndex].transform.rotation = Quaternion.EulerAngles(0, 0, 90);
+					GemsArray[LastGemIndex].transform.rotation = Quaternion.Euler(0, 0, 90);
 					LastGemIndex += 1;
 				}
 			}
@@ -356,7 +356,7 @@ public class GameLogics : MonoBehaviour
 				pos.y -= 1f;
 				if (tempHeartPointsSwitched >= heartDensity && carState.minorColls > 0)
 				{
-					Instantiate(heart, pos, Quaternion.EulerAngles(0, 0, 90));
+					Instantiate(heart, pos, Quaternion.Euler(0, 0, 90));
 					tempHeartPointsSwitched = 0;
 				}
 				else
@@ -365,7 +365,7 @@ public class GameLogics : MonoBehaviour
 						LastGemIndex = 0;
 					GemsArray[LastGemIndex].SetActiveRecursively(true);
 					GemsArray[LastGemIndex].transform.position = pos;
-					GemsArray[LastGemIndex].transform.rotation = Quaternion.EulerAngles(0, 0, 90);
+					GemsArray[LastGemIndex].transform.rotation = Quaternion.Euler(0, 0, 90);
 					LastGemIndex += 1;
 				}
 			}

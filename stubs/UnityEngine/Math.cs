@@ -87,10 +87,6 @@ namespace UnityEngine
 
 		public static Quaternion Euler(Vector3 e) => Euler(e.x, e.y, e.z);
 
-		/// <summary>The old radian form of Euler.</summary>
-		public static Quaternion EulerAngles(float x, float y, float z) =>
-			Euler(x * Mathf.Rad2Deg, y * Mathf.Rad2Deg, z * Mathf.Rad2Deg);
-
 		public static Quaternion LookRotation(Vector3 forward, Vector3 up)
 		{
 			var f = forward.normalized;
@@ -148,7 +144,6 @@ namespace UnityEngine
 	public static class Mathf
 	{
 		public const float Deg2Rad = (float)(Math.PI / 180);
-		public const float Rad2Deg = (float)(180 / Math.PI);
 		public static float Clamp01(float t) => t < 0 ? 0 : t > 1 ? 1 : t;
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
 		public static float InverseLerp(float a, float b, float v) => a != b ? Clamp01((v - a) / (b - a)) : 0;
