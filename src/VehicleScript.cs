@@ -93,7 +93,8 @@ public class VehicleScript : UnityEngine.MonoBehaviour
 	
     public virtual void FixedUpdate()
     {
-        if (canMove)
+        // A car whose target ran out is destroyed only at the end of the frame, so it stops here.
+        if (canMove && (bool)((UnityEngine.Object)target))
         {
             var v = ((UnityEngine.Component)this).transform.forward * speed;
             // Vertical velocity is kept so gravity still acts.
