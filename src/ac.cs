@@ -43,9 +43,9 @@ public class ac : UnityEngine.MonoBehaviour
             vs.leftPath = UnityEngine.GameObject.Find("LP");
             t.transform.LookAt(targetPointLeft);
             var x = 0;
-            var rotation = t.transform.rotation;
+            var rotation = t.transform.eulerAngles;
             rotation.x = x;
-            t.transform.rotation = rotation;
+            t.transform.eulerAngles = rotation;
             // Physics is enabled before canMove so FixedUpdate can drive the rigidbody.
             t.rigidbody.isKinematic = false;
             vs.canMove = true;

@@ -230,6 +230,20 @@ namespace UnityEngine
 			set => localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value;
 		}
 
+		/// <summary>Degrees about x, y and z, the inverse of Quaternion.Euler's y·x·z order.</summary>
+		public Vector3 eulerAngles
+		{
+			get
+			{
+				var q = rotation;
+				double d = 180 / Math.PI;
+				return new Vector3((float)(Math.Asin(Math.Clamp(2 * (q.w * q.x - q.y * q.z), -1, 1)) * d),
+					(float)(Math.Atan2(2 * (q.x * q.z + q.w * q.y), 1 - 2 * (q.x * q.x + q.y * q.y)) * d),
+					(float)(Math.Atan2(2 * (q.x * q.y + q.w * q.z), 1 - 2 * (q.x * q.x + q.z * q.z)) * d));
+			}
+			set => rotation = Quaternion.Euler(value);
+		}
+
 		public Vector3 forward => rotation * Vector3.forward;
 
 		public Vector3 TransformPoint(Vector3 p)
