@@ -6,8 +6,10 @@ public class NameChanger : MonoBehaviour
 	public virtual void Start()
 	{
 		foreach(Transform child in transform){
-			// Keeps the second underscore-separated part; names without an underscore throw.
-			child.name = child.name.Split(new char[]{"_"[0]})[1];
+			// Keeps the second underscore-separated part. Edit mode runs this too, so names already
+			// kept, which have no underscore, are left.
+			if (child.name.Contains("_"))
+				child.name = child.name.Split(new char[]{"_"[0]})[1];
 		}
 	}
 	public virtual void Main()
