@@ -37,7 +37,7 @@ public class WinLossScaleAnimator : UnityEngine.MonoBehaviour
         ((UnityEngine.Component)this).transform.localScale = scale;
 	    // The cap depends on the aspect ratio's text. A 4:3 screen (1.333…) contains "1.3" and is
 	    // capped at 0.8. A 16:9 screen (1.777…) is capped at 1.
-	    if (System.Convert.ToString(cam.aspect).Contains("1.3"))
+	    if (System.Convert.ToString(cam.aspect, System.Globalization.CultureInfo.InvariantCulture).Contains("1.3"))
         {
             if (((UnityEngine.Component)this).transform.localScale.x > 0.8f)
             {
