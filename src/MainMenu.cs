@@ -127,7 +127,7 @@ public bool storeFromGarage;
         else
         {
             Constants.acheivementsCompleted = 0;
-            PlayerPrefs.GetInt("AcheivementsCompleted", Constants.acheivementsCompleted);
+            PlayerPrefs.SetInt("AcheivementsCompleted", Constants.acheivementsCompleted);
         }
         // The mission to play is one past the number completed. For example, 10 completed means
         // mission 11 is shown.
