@@ -18,8 +18,7 @@ public class CameraMovement : MonoBehaviour {
 			Vector3 p = transform.position;
 			p.z = a;
 			
-			Vector3 w;
-			transform.position = w= p;			
+			transform.position = p;
  		}
 	}
 }

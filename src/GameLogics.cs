@@ -319,7 +319,6 @@ public class GameLogics : MonoBehaviour
 			gemAtLeft = !gemAtRight;
 			if (gemAtRight)
 			{
-				Transform startPoint = wayPoints.transform.Find(index.ToString());
 				int newIndex = index + 1;
 				if (newIndex > maxWayPoint)
 					newIndex = 1;
@@ -347,7 +346,6 @@ public class GameLogics : MonoBehaviour
 			}
 			if (gemAtLeft)
 			{
-				Transform startPoint = leftWayPoints.transform.Find(index.ToString());
 				int newIndex = index - 1;
 				if (newIndex < 1)
 					newIndex = maxWayPoint;

@@ -18,19 +18,15 @@ public class GemLookAt : MonoBehaviour {
 	public virtual void Update ()
 	{
 		transform.LookAt(mainCam);
-		int tempy;
-		
 		// Clearing x and z leaves turning about the vertical axis only, so the pickup faces the
 		// camera upright.
 		Quaternion newRotation = transform.rotation;
-		newRotation.x = tempy = 0;
+		newRotation.x = 0;
 
         transform.rotation = newRotation;
 		
-		int tempz;
-		
 		newRotation = transform.rotation;
-		newRotation.z = tempz = 0;
+		newRotation.z = 0;
 		
 		transform.rotation = newRotation;
 	}

@@ -7,9 +7,8 @@ public class LeftToRightAnimation : MonoBehaviour
     public bool doEveryTime;
     public virtual void Start()
     {
-        var startX = startValue;
         var position = transform.position;
-        position.x = startX;
+        position.x = startValue;
         transform.position = position;
     }
     public virtual void Update()
@@ -24,9 +23,8 @@ public class LeftToRightAnimation : MonoBehaviour
     {
         if (doEveryTime)
         {
-            var startX = startValue;
             var position = transform.position;
-            position.x = startX;
+            position.x = startValue;
             transform.position = position;
         }
     }

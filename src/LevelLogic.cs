@@ -70,8 +70,7 @@ public class LevelLogic : MonoBehaviour
 		// Constants.Achievements and picks the track band below. For example, challenge 6 gives
 		// index 5, which falls in the second band.
 		this.currentAcheivementNumber = Constants.currentAcheivementNumber - 1;
-		float y = 0;
-		y = this.groundYAddition[0];
+		float y = this.groundYAddition[0];
 		// Index bands: 0–4 use the base track only, 5–12 add one extra section, and 13–25 add two.
 		// For any other index, y stays groundYAddition[0], and the end point and maxWayPoint keep
 		// their scene values.
@@ -103,10 +102,8 @@ public class LevelLogic : MonoBehaviour
 		// Transform.position returns a Vector3 struct copy, so the copy is edited and written
 		// back. Changing pos.y alone would not move the ground.
 		Vector3 pos = this.ground.transform.position;
-		float groundY;
-		pos.y = groundY = y;
-		Vector3 triggerY;
-		this.ground.transform.position = triggerY = pos;
+		pos.y = y;
+		this.ground.transform.position = pos;
 	}
 
 	public virtual void checkIfCompleted()

@@ -21,9 +21,6 @@ public class SkidMarks : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void Update()
     {
-        UnityEngine.RaycastHit hit;
-        hit = default(UnityEngine.RaycastHit);
-        UnityEngine.Vector3 colliderCenter = ((UnityEngine.Component)CorrespondingCollider).transform.TransformPoint(CorrespondingCollider.center);
         // The sound is muted while paused or while the car root's rigidbody is kinematic.
         if (UnityEngine.Time.timeScale == 0 || ((UnityEngine.Component) ((UnityEngine.Component)this).transform.root).rigidbody.isKinematic)
             playSound = false; // mute sound..

@@ -13,7 +13,6 @@ public class Sound : UnityEngine.MonoBehaviour
         // saved.
         var musicVol = UnityEngine.PlayerPrefs.GetFloat("MUSIC");
         var sfxVol = UnityEngine.PlayerPrefs.GetFloat("SOUND");
-        var sensitivity = UnityEngine.PlayerPrefs.GetFloat("SENS");
         ((UnityEngine.Component)this).audio.volume = musicVol;
         ((UnityEngine.Component)car).audio.volume = sfxVol;
 	}

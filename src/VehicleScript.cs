@@ -122,8 +122,6 @@ public class VehicleScript : UnityEngine.MonoBehaviour
 	
     public virtual void rotateTowardsTarget()
     {
-        UnityEngine.Vector3 v = ((UnityEngine.Component)target).transform.position - ((UnityEngine.Component)this).transform.position;
-        var v2 = ((UnityEngine.Component)this).transform.forward;
         var localTarget = ((UnityEngine.Component)this).transform.InverseTransformPoint(((UnityEngine.Component)target).transform.position);
         // The heading error is converted from radians to degrees. 57.29578 is 180/π.
         angle = ((object)(UnityEngine.Mathf.Atan2(localTarget.x, localTarget.z) * 57.29578f));

@@ -42,9 +42,8 @@ public class ac : UnityEngine.MonoBehaviour
             // This uses the "LP" path object, not the "LeftPath" used by TrafficGenerator2.
             vs.leftPath = UnityEngine.GameObject.Find("LP");
             t.transform.LookAt(targetPointLeft);
-            var x = 0;
             var rotation = t.transform.eulerAngles;
-            rotation.x = x;
+            rotation.x = 0;
             t.transform.eulerAngles = rotation;
             // Physics is enabled before canMove so FixedUpdate can drive the rigidbody.
             t.rigidbody.isKinematic = false;

@@ -50,10 +50,9 @@ public class positionAnimation : MonoBehaviour
                     // finish ends all movement.
                     if(transform.localPosition.x > toPos.x)
                     {
-                        var x2 = toPos.x;
-                        var position2 = transform.localPosition;     
-                        position2.x = x2;
-                        transform.localPosition = position2;
+                        var position = transform.localPosition;     
+                        position.x = toPos.x;
+                        transform.localPosition = position;
                         playAnimation = false;
                     }
                     
@@ -72,10 +71,9 @@ public class positionAnimation : MonoBehaviour
                 {
                     if(transform.localPosition.y > toPos.y)
                     {
-                        var y2 = toPos.y;
-                        var position2 = transform.localPosition;
-                        position2.y = y2;
-                        transform.localPosition = position2;
+                        var position = transform.localPosition;
+                        position.y = toPos.y;
+                        transform.localPosition = position;
                         playAnimation = false;
                     }
                 }
@@ -95,10 +93,9 @@ public class positionAnimation : MonoBehaviour
                 {
                     if(transform.localPosition.x < toPos.x)
                     {
-                        var x2 = toPos.x;
-                        var position2 = transform.localPosition;
-                        position2.x = x2;
-                        transform.localPosition = position2;
+                        var position = transform.localPosition;
+                        position.x = toPos.x;
+                        transform.localPosition = position;
                         playAnimation = false;
                     }
                 }
@@ -117,10 +114,9 @@ public class positionAnimation : MonoBehaviour
                 {
                     if(transform.localPosition.y < toPos.y)
                     {
-                        var y2 = toPos.y;
-                        var position2 = transform.localPosition; 
-                        position2.y = y2;
-                        transform.localPosition = position2; 
+                        var position = transform.localPosition; 
+                        position.y = toPos.y;
+                        transform.localPosition = position; 
                         playAnimation = false; 
                     }
                 }

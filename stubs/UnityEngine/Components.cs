@@ -47,7 +47,6 @@ namespace UnityEngine
 
 	public class WheelCollider : Collider
 	{
-		public Vector3 center;
 		/// <summary>Set by the host standing in for the wheel physics.</summary>
 		public WheelHit hit;
 		public bool GetGroundHit(out WheelHit hit)

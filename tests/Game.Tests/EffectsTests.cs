@@ -43,7 +43,7 @@ public class AnimationTests
 	[Fact]
 	public void MenuAndLevelEffectsRunTheirCourse()
 	{
-		var menu = Play.Menu();
+		Play.Menu();
 		var cloud = Host.FindAny("Clouds").transform.rotation;
 		Play.Run("frames 60");
 		Assert.Equal(200, Host.FindAny("Menu/mainMenu/Title").transform.localPosition.y);
