@@ -123,8 +123,8 @@ public class VehicleScript : UnityEngine.MonoBehaviour
     public virtual void rotateTowardsTarget()
     {
         var localTarget = ((UnityEngine.Component)this).transform.InverseTransformPoint(((UnityEngine.Component)target).transform.position);
-        // The heading error is converted from radians to degrees. 57.29578 is 180/π.
-        angle = ((object)(UnityEngine.Mathf.Atan2(localTarget.x, localTarget.z) * 57.29578f));
+        // The heading error is converted from radians to degrees.
+        angle = ((object)(UnityEngine.Mathf.Atan2(localTarget.x, localTarget.z) * UnityEngine.Mathf.Rad2Deg));
         UnityEngine.Vector3 euler;
         euler = new UnityEngine.Vector3((float)0, Boo.Lang.Runtime.RuntimeServices.UnboxSingle(angle), (float)0);
         // Only angle × deltaTime is applied each step, so the turn rate follows the error. For
