@@ -22,25 +22,25 @@ public class TrackGenerator : MonoBehaviour
     /// </summary>
     public virtual void UpdateTracks (int wayPointNumber)
     {
-        var index = findAddTrackIndex(wayPointNumber);
-        if(index >= 0)
+        var addIndex = findAddTrackIndex(wayPointNumber);
+        if(addIndex >= 0)
         {
             // Add entry i spawns trackPatches[i], so both arrays must stay parallel. The copy
             // keeps the template's position but not its rotation.
-            var currentPatch = (GameObject)Instantiate(trackPatches[index], trackPatches[index].transform.position, Quaternion.identity);
+            var currentPatch = (GameObject)Instantiate(trackPatches[addIndex], trackPatches[addIndex].transform.position, Quaternion.identity);
             // Trims Unity's "(Clone)" suffix so the instance carries the template's name for later
             // lookups by name.
             currentPatch.name = currentPatch.name.Split("("[0])[0];
         }
         else
         {
-            var index2 = findRemoveTrackIndex(wayPointNumber);
-            if(index2 >= 0)
+            var removeIndex = findRemoveTrackIndex(wayPointNumber);
+            if(removeIndex >= 0)
             {
-                Debug.Log(String.Concat("Remove Command Set_0", (index2 + 1)));
+                Debug.Log(String.Concat("Remove Command Set_0", (removeIndex + 1)));
                 // Remove entry i targets the object named "Set_0" plus i+1. For example, index 2
                 // gives "Set_03".
-                var g = GameObject.Find("Set_0" + (index2 + 1));
+                var g = GameObject.Find("Set_0" + (removeIndex + 1));
                 if(g)
                 {
                     Destroy(g);

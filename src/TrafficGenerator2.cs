@@ -44,22 +44,22 @@ public class TrafficGenerator2 : UnityEngine.MonoBehaviour
         var tempPos = ((UnityEngine.Component)spawnAt).transform.position;
         // The car is lifted 1.2 above the spawn point.
         tempPos.y = tempPos.y + 1.2f;
-        var applyrotation = (UnityEngine.GameObject)TrafficListGO[TrafficListIndex];
-        applyrotation.transform.position = tempPos;
+        var car = (UnityEngine.GameObject)TrafficListGO[TrafficListIndex];
+        car.transform.position = tempPos;
         // Rotation is cleared before LookAt so the heading comes only from the target.
-        applyrotation.transform.rotation = UnityEngine.Quaternion.identity;
-        applyrotation.SetActive(true);
-        var v = (VehicleScript)applyrotation.GetComponent(typeof(VehicleScript));
+        car.transform.rotation = UnityEngine.Quaternion.identity;
+        car.SetActive(true);
+        var v = (VehicleScript)car.GetComponent(typeof(VehicleScript));
         v.isLeft = true;
         v.target = lookAt;
         v.leftPath = UnityEngine.GameObject.Find("LeftPath");
-        applyrotation.transform.LookAt(lookAt);
-        applyrotation.rigidbody.isKinematic = false;
+        car.transform.LookAt(lookAt);
+        car.rigidbody.isKinematic = false;
         v.canMove = true;
         v.movementSpeed = speed;
         v.maxWayPoints = maxWayPoint;
         // This is kept for the spacing check on the next left spawn.
-        this.lastLeftCar = applyrotation.transform;
+        this.lastLeftCar = car.transform;
         ((UnityEngine.GameObject)TrafficListGO[TrafficListIndex]).SetActive(true);
         TrafficListIndex++;
     }
@@ -81,19 +81,19 @@ public class TrafficGenerator2 : UnityEngine.MonoBehaviour
             TrafficListIndex = 0; //reset back the counter....
         tempPos = ((UnityEngine.Component)spawnAt).transform.position;
         tempPos.y = tempPos.y + 1.2f;
-        var applyrotation = (UnityEngine.GameObject)TrafficListGO[TrafficListIndex];
-        applyrotation.transform.position = tempPos;
-        applyrotation.transform.rotation = UnityEngine.Quaternion.identity;
-        var v = (VehicleScript)applyrotation.GetComponent(typeof(VehicleScript));
+        var car = (UnityEngine.GameObject)TrafficListGO[TrafficListIndex];
+        car.transform.position = tempPos;
+        car.transform.rotation = UnityEngine.Quaternion.identity;
+        var v = (VehicleScript)car.GetComponent(typeof(VehicleScript));
         v.isLeft = false;
         v.target = lookAt;
         v.rightPath = UnityEngine.GameObject.Find("RightPath");
-        applyrotation.transform.LookAt(lookAt);
-        applyrotation.rigidbody.isKinematic = false;
+        car.transform.LookAt(lookAt);
+        car.rigidbody.isKinematic = false;
         v.canMove = true;
         v.movementSpeed = speed;
         v.maxWayPoints = maxWayPoint;
-        this.lastRightCar = applyrotation.transform;
+        this.lastRightCar = car.transform;
         ((UnityEngine.GameObject)TrafficListGO[TrafficListIndex]).SetActive(true);
         TrafficListIndex++;
     }

@@ -61,20 +61,20 @@ public class VehicleScript : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void findNext()
     {
-        var scale = 0;
+        var next = 0;
         if (isLeft)
         {
-            scale = UnityScript.Lang.UnityBuiltins.parseInt(((UnityEngine.Object)target).name) - 1;
-            if (scale == 0)
-                scale = maxWayPoints;
+            next = UnityScript.Lang.UnityBuiltins.parseInt(((UnityEngine.Object)target).name) - 1;
+            if (next == 0)
+                next = maxWayPoints;
         }
         else
         {
-            scale = UnityScript.Lang.UnityBuiltins.parseInt(((UnityEngine.Object)target).name) + 1;
-            if (scale == (maxWayPoints + 1))
-                scale = 1;
+            next = UnityScript.Lang.UnityBuiltins.parseInt(((UnityEngine.Object)target).name) + 1;
+            if (next == (maxWayPoints + 1))
+                next = 1;
         }
-        this.SetTarget(scale);
+        this.SetTarget(next);
     }
 	
     /// <summary>
