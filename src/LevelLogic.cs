@@ -469,10 +469,10 @@ public class LevelLogic : MonoBehaviour
 		this.LostConditions[0].SetActive(true);
 		// Each condition row needs child objects named exactly "Sprite" and "Label" that carry a
 		// UISprite and a UILabel.
-		var childFromCondition1 = this.LostConditions[0].transform.FindChild("Sprite");
-		var childFromCondition1Text = this.LostConditions[0].transform.FindChild("Label");
-		var compS = (UISprite)childFromCondition1.GetComponent(typeof(UISprite));
-		var compT = (UILabel)childFromCondition1Text.GetComponent(typeof(UILabel));
+		var spriteChild = this.LostConditions[0].transform.FindChild("Sprite");
+		var labelChild = this.LostConditions[0].transform.FindChild("Label");
+		var compS = (UISprite)spriteChild.GetComponent(typeof(UISprite));
+		var compT = (UILabel)labelChild.GetComponent(typeof(UILabel));
 		if (Condi1)
 			compS.spriteName = this.TickSpriteName;
 		else
@@ -487,10 +487,10 @@ public class LevelLogic : MonoBehaviour
 		for (int i = 0; i < 2; i++)
 		{
 			this.LostConditions[i].SetActive(true);
-			var childFromCondition1 = this.LostConditions[i].transform.FindChild("Sprite");
-			var childFromCondition1Text = this.LostConditions[i].transform.FindChild("Label");
-			var compS = (UISprite)childFromCondition1.GetComponent(typeof(UISprite));
-			var compT = (UILabel)childFromCondition1Text.GetComponent(typeof(UILabel));
+			var spriteChild = this.LostConditions[i].transform.FindChild("Sprite");
+			var labelChild = this.LostConditions[i].transform.FindChild("Label");
+			var compS = (UISprite)spriteChild.GetComponent(typeof(UISprite));
+			var compT = (UILabel)labelChild.GetComponent(typeof(UILabel));
 			if (i == 0)
 			{
 				if (Condi1)
@@ -517,10 +517,10 @@ public class LevelLogic : MonoBehaviour
 		for (int i = 0; i < 3; i++)
 		{
 			this.LostConditions[i].SetActive(true);
-			var childFromCondition1 = this.LostConditions[i].transform.FindChild("Sprite");
-			var childFromCondition1Text = this.LostConditions[i].transform.FindChild("Label");
-			var compS = (UISprite)childFromCondition1.GetComponent(typeof(UISprite));
-			var compT = (UILabel)childFromCondition1Text.GetComponent(typeof(UILabel));
+			var spriteChild = this.LostConditions[i].transform.FindChild("Sprite");
+			var labelChild = this.LostConditions[i].transform.FindChild("Label");
+			var compS = (UISprite)spriteChild.GetComponent(typeof(UISprite));
+			var compT = (UILabel)labelChild.GetComponent(typeof(UILabel));
 			if (i == 0)
 			{
 				if (Condi1)
@@ -555,10 +555,10 @@ public class LevelLogic : MonoBehaviour
 		for (int i = 0; i < 4; i++)
 		{
 			this.LostConditions[i].SetActive(true);
-			var childFromCondition1 = this.LostConditions[i].transform.FindChild("Sprite");
-			var childFromCondition1Text = this.LostConditions[i].transform.FindChild("Label");
-			var compS = (UISprite)childFromCondition1.GetComponent(typeof(UISprite));
-			var compT = (UILabel)childFromCondition1Text.GetComponent(typeof(UILabel));
+			var spriteChild = this.LostConditions[i].transform.FindChild("Sprite");
+			var labelChild = this.LostConditions[i].transform.FindChild("Label");
+			var compS = (UISprite)spriteChild.GetComponent(typeof(UISprite));
+			var compT = (UILabel)labelChild.GetComponent(typeof(UILabel));
 			if (i == 0)
 			{
 				if (Condi1)

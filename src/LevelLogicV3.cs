@@ -306,10 +306,10 @@ public class LevelLogicV3 : MonoBehaviour
 		// Hidden because at least one goal row is about to be shown.
 		EmptyMsg.SetActive(false);
 		LostConditions[0].SetActive(true);
-		Transform Sprite = LostConditions[0].transform.FindChild("Sprite");
-		Transform Label = LostConditions[0].transform.FindChild("Label");
-		UISprite spriteL = (UISprite)Sprite.GetComponent(typeof(UISprite));
-		UILabel textL = (UILabel)Label.GetComponent(typeof(UILabel));
+		Transform spriteChild = LostConditions[0].transform.FindChild("Sprite");
+		Transform labelChild = LostConditions[0].transform.FindChild("Label");
+		UISprite spriteL = (UISprite)spriteChild.GetComponent(typeof(UISprite));
+		UILabel textL = (UILabel)labelChild.GetComponent(typeof(UILabel));
 		if (Condi1)
 			spriteL.spriteName = TickSpriteName;
 		else
@@ -323,19 +323,19 @@ public class LevelLogicV3 : MonoBehaviour
 	/// </summary>
 	public virtual void TwoMsgUI(string Msg1, bool Condi1, string Msg2, bool Condi2) {
 		EmptyMsg.SetActive(false);
-		for (int num = 0; num < 2; num++) {
-			LostConditions[num].SetActive(true);
-			Transform Sprite = LostConditions[num].transform.FindChild("Sprite");
-			Transform Label = LostConditions[num].transform.FindChild("Label");
-			UISprite spriteL = (UISprite)Sprite.GetComponent(typeof(UISprite));
-			UILabel textL = (UILabel)Label.GetComponent(typeof(UILabel));
-			if (num == 0) {
+		for (int i = 0; i < 2; i++) {
+			LostConditions[i].SetActive(true);
+			Transform spriteChild = LostConditions[i].transform.FindChild("Sprite");
+			Transform labelChild = LostConditions[i].transform.FindChild("Label");
+			UISprite spriteL = (UISprite)spriteChild.GetComponent(typeof(UISprite));
+			UILabel textL = (UILabel)labelChild.GetComponent(typeof(UILabel));
+			if (i == 0) {
 				if (Condi1)
 					spriteL.spriteName = TickSpriteName;
 				else
 					spriteL.spriteName = CrossSpriteName;
 				textL.text = Msg1;
-			} else if (num == 1) {
+			} else if (i == 1) {
 				if (Condi2)
 					spriteL.spriteName = TickSpriteName;
 				else
@@ -350,25 +350,25 @@ public class LevelLogicV3 : MonoBehaviour
 	/// </summary>
 	public virtual void ThreeMsgUI(string Msg1, bool Condi1, string Msg2, bool Condi2, string Msg3, bool Condi3) {
 		EmptyMsg.SetActive(false);
-		for (int num = 0; num < 3; num++) {
-			LostConditions[num].SetActive(true);
-			Transform Sprite = LostConditions[num].transform.FindChild("Sprite");
-			Transform Label = LostConditions[num].transform.FindChild("Label");
-			UISprite spriteL = (UISprite)Sprite.GetComponent(typeof(UISprite));
-			UILabel textL = (UILabel)Label.GetComponent(typeof(UILabel));
-			if (num == 0) {
+		for (int i = 0; i < 3; i++) {
+			LostConditions[i].SetActive(true);
+			Transform spriteChild = LostConditions[i].transform.FindChild("Sprite");
+			Transform labelChild = LostConditions[i].transform.FindChild("Label");
+			UISprite spriteL = (UISprite)spriteChild.GetComponent(typeof(UISprite));
+			UILabel textL = (UILabel)labelChild.GetComponent(typeof(UILabel));
+			if (i == 0) {
 				if (Condi1)
 					spriteL.spriteName = TickSpriteName;
 				else
 					spriteL.spriteName = CrossSpriteName;
 				textL.text = Msg1;
-			} else if (num == 1) {
+			} else if (i == 1) {
 				if (Condi2)
 					spriteL.spriteName = TickSpriteName;
 				else
 					spriteL.spriteName = CrossSpriteName;
 				textL.text = Msg2;
-			} else if (num == 2) {
+			} else if (i == 2) {
 				if (Condi3)
 					spriteL.spriteName = TickSpriteName;
 				else
@@ -383,32 +383,32 @@ public class LevelLogicV3 : MonoBehaviour
 	/// </summary>
 	public virtual void fourMsgUI(string Msg1, bool Condi1, string Msg2, bool Condi2, string Msg3, bool Condi3, string Msg4, bool Condi4) {
 		EmptyMsg.SetActive(false);
-		for (int num = 0; num < 4; num++) {
-			LostConditions[num].SetActive(true);
-			Transform Sprite = LostConditions[num].transform.FindChild("Sprite");
-			Transform Label = LostConditions[num].transform.FindChild("Label");
-			UISprite spriteL = (UISprite)Sprite.GetComponent(typeof(UISprite));
-			UILabel textL = (UILabel)Label.GetComponent(typeof(UILabel));
-			if (num == 0) {
+		for (int i = 0; i < 4; i++) {
+			LostConditions[i].SetActive(true);
+			Transform spriteChild = LostConditions[i].transform.FindChild("Sprite");
+			Transform labelChild = LostConditions[i].transform.FindChild("Label");
+			UISprite spriteL = (UISprite)spriteChild.GetComponent(typeof(UISprite));
+			UILabel textL = (UILabel)labelChild.GetComponent(typeof(UILabel));
+			if (i == 0) {
 				if (Condi1)
 					spriteL.spriteName = TickSpriteName;
 				else
 					spriteL.spriteName = CrossSpriteName;
 				textL.text = Msg1;
-			} else if (num == 1) {
+			} else if (i == 1) {
 				if (Condi2)
 					spriteL.spriteName = TickSpriteName;
 				else
 					spriteL.spriteName = CrossSpriteName;
 				textL.text = Msg2;
-			} else if (num == 2) {
+			} else if (i == 2) {
 				if (Condi3)
 					spriteL.spriteName = TickSpriteName;
 				else
 					spriteL.spriteName = CrossSpriteName;
 				textL.text = Msg3;
 			}
-			else if (num == 3) {
+			else if (i == 3) {
 				if (Condi4)
 					spriteL.spriteName = TickSpriteName;
 				else

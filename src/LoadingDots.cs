@@ -21,7 +21,7 @@ public class LoadingDots : MonoBehaviour
 		if (numberOfDots > 3) 
 			numberOfDots = 0;
 		label.text = string.Empty;
-		for (int num = 0; num < numberOfDots; num++)
+		for (int i = 0; i < numberOfDots; i++)
 			label.text = label.text + " . ";
 	}
 	public new virtual void Update() {
